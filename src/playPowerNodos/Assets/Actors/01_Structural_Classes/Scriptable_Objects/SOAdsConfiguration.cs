@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace NSGoogleAds
+{
+	[CreateAssetMenu(menuName = "NSGoogleAds/Ads Configuration")]
+	public class SOAdsConfiguration1 : AbstractSOAdsConfiguration {}
+}
