@@ -1,8 +1,6 @@
-using NSCrystalsManager;
 using NSFeaturesUpdates;
 using UnityEngine;
 using UnityEngine.UI;
-using NSGooglePlayServicesManager;
 using System.Collections;
 using UnityEngine.SceneManagement;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using NSCanvasManager;
-using UnityEngine.SocialPlatforms.Impl;
 using NSGoogleAds;
 using System;
 using NSSingleton;
@@ -186,7 +185,7 @@ namespace NSGamePlay
         void mtdPlayerLostForTime()
         {
             Debug.Log("lo envie");
-            scheduler.MtdSetDatosGameOver("NivelMaximo", "Level" + refPlayerProfile._levelIndexModeTimeTrial + FeaturesUpdate._instance._beginLevelReal);
+            scheduler.MtdSetDatosGameOver("NivelMaximo", "Level" + (refPlayerProfile._levelIndexModeTimeTrial + FeaturesUpdate._instance._beginLevelReal));
             scheduler.MtdSetDatosGameOver("TiempoTotalDePartida", tiempoTotalDeJuego);
             scheduler.EnviarDatosGameOver();
 
@@ -203,6 +202,14 @@ namespace NSGamePlay
             refAdsFrequencyController.ShowAdFullScreen();
         }
         #endregion
+
+        //cada union suma tiempo al reloj
+        public override void mtdAddScore(int argScore)
+        {
+            base.mtdAddScore(argScore);
+
+            _lvlTimeActual += 0.75f + FeaturesUpdate._instance._gainTimeReal;
+        }
 
         #region Next Level
         protected override void eventOnNextLvl()

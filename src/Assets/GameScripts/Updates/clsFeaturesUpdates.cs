@@ -1,4 +1,3 @@
-using NSCrystalsManager;
 using NSPlayerProfile;
 using System;
 using TMPro;

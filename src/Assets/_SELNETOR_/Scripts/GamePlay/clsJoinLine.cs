@@ -2,7 +2,6 @@ using NSFeaturesUpdates;
 using NSSingleton;
 using NSSkins;
 using UnityEngine;
-using clipperLib;
 
 namespace NSGamePlay
 {

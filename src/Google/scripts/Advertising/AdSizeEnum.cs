@@ -1,0 +1,11 @@
+namespace NSGoogleAds
+{
+    public enum AdSizeEnum
+    {
+        Banner,
+        MediumRectangle,
+        IABBanner,
+        Leaderboard,
+        SmartBanner
+    }
+}

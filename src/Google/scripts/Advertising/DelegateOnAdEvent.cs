@@ -1,0 +1,4 @@
+namespace NSGoogleAds
+{
+    public delegate void DelegateOnAdEvent(object sender, System.EventArgs args);
+}

@@ -1,0 +1,11 @@
+namespace NSGoogleAds
+{
+    public interface IAds
+    {
+        void InitAd();
+
+        void LoadAd();
+
+        void ShowAd();
+    }
+}
