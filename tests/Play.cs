@@ -77,7 +77,7 @@ static class Play
         Player.Frames(10);
     }
 
-    // Busqueda en profundidad: cada union quita el nodo arrastrado y sube un color el otro.
+    // Depth-first search: each join removes the dragged node and raises the other one colour.
     public static List<(Vector2, Vector2)> Solve(List<(Vector2 at, int colour)> table, HashSet<string> seen)
     {
         if (table.Count == 1) return new List<(Vector2, Vector2)>();

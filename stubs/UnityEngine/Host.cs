@@ -116,7 +116,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> SceneObjects() => objects.Where(go => InScene(go) && go.activeInHierarchy);
         static bool Runs(MonoBehaviour behaviour) => !behaviour.destroyed && behaviour.enabled && behaviour.awoken && behaviour.gameObject.activeInHierarchy && InScene(behaviour.gameObject);
 
-        // Los mensajes (Awake, OnEnable, Start, Update) se buscan por reflexion, como hace Unity.
+        // The messages (Awake, OnEnable, Start, Update) are found by reflection, whatever their access, as Unity does.
         static void Send(MonoBehaviour behaviour, string message)
         {
             (Type, string) tempKey = (behaviour.GetType(), message);
@@ -204,7 +204,7 @@ namespace UnityEngine
             return tempComponent;
         }
 
-        // Como la serializacion de Unity al cargar: UnityEvent y clases [Serializable] nuevas, arreglos vacios.
+        // As Unity's serialization on load: new UnityEvents and [Serializable] classes, empty arrays.
         static void InitSerialized(object target)
         {
             foreach (FieldInfo tempField in SerializedFields(target.GetType()))
@@ -268,7 +268,7 @@ namespace UnityEngine
             return tempClone;
         }
 
-        // Copia los campos serializados; las referencias dentro de la jerarquia original pasan a la copia.
+        // Copies the serialized fields; references into the original hierarchy point at the copy.
         static void CopyFields(object source, object target, Dictionary<object, object> map)
         {
             foreach (FieldInfo tempField in SerializedFields(source.GetType()))

@@ -52,7 +52,7 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion();
         public Vector3 eulerAngles => angles;
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { angles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
-        // El giro en z que lleva el eje y local a la direccion de up.
+        // The turn about z that brings the local y axis onto up.
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) => Euler(0, 0, (float)(Math.Atan2(-upwards.x, upwards.y) * 180 / Math.PI));
         static float Wrap(float angle) => ((angle % 360) + 360) % 360;
     }

@@ -16,7 +16,7 @@ namespace UnityEngine
         public virtual string name { get => objectName; set => objectName = value; }
         public int GetInstanceID() => instanceID;
 
-        // Un objeto destruido se compara igual a null, como en Unity.
+        // A destroyed object compares equal to null, as in Unity.
         static bool IsNull(Object argObject) => ReferenceEquals(argObject, null) || argObject.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
@@ -100,7 +100,7 @@ namespace UnityEngine
         public Quaternion rotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        // Sin rotacion ni escala: un hijo solo guarda su distancia al padre.
+        // No rotation or scale: a child keeps its offset from its parent.
         public Vector3 position
         {
             get => parentTransform == null ? localPosition : parentTransform.position + localPosition;

@@ -14,7 +14,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void Invoke() => listeners.ToList().ForEach(call => call());
 
-        // En una copia, los oyentes que apuntan dentro de la jerarquia original apuntan a sus copias.
+        // In a copy, listeners whose target is in the original hierarchy call the target's copy.
         internal UnityEvent CloneFor(Dictionary<object, object> map)
         {
             UnityEvent tempEvent = (UnityEvent)Activator.CreateInstance(GetType());
