@@ -57,7 +57,7 @@ namespace UnityEngine
         public static void ClearTouches() => touches.Clear();
 
         /// <summary>Builds objects as a scene is built: their Awake and OnEnable wait until the builder is done.</summary>
-        public static void Build(Action builder)
+        static void Build(Action builder)
         {
             building = new List<MonoBehaviour>();
             try
