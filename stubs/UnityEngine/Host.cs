@@ -30,12 +30,8 @@ namespace UnityEngine
         /// <summary>Empties the engine: objects, scenes, resources, prefs, time and input.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects)
-            {
-                go.destroyed = true;
-                go.components.ForEach(c => c.destroyed = true);
-            }
-            objects.Clear(); coroutines.Clear(); resources.Clear(); layers.Clear(); touches.Clear(); scenes.Clear(); destroyQueue.Clear();
+            objects.ToList().ForEach(DestroyNow);
+            coroutines.Clear(); resources.Clear(); layers.Clear(); touches.Clear(); scenes.Clear(); destroyQueue.Clear();
             PlayerPrefs.DeleteAll();
             sceneToLoad = sceneName = null;
             time = frameCount = 0;
@@ -98,7 +94,7 @@ namespace UnityEngine
             foreach (MonoBehaviour tempBehaviour in tempLive.Where(b => b.started && Runs(b))) Send(tempBehaviour, "Update");
             foreach (Coroutine tempCoroutine in coroutines.ToList())
             {
-                if (coroutines.Contains(tempCoroutine) && tempCoroutine.frameStarted < frameCount && time >= tempCoroutine.resumeTime - 1e-4
+                if (coroutines.Contains(tempCoroutine) && tempCoroutine.frameStepped < frameCount && time >= tempCoroutine.resumeTime - 1e-4
                     && (tempCoroutine.waitOperation == null || tempCoroutine.waitOperation.isDone)) Step(tempCoroutine);
             }
             foreach (Object tempObject in destroyQueue.ToList()) DestroyNow(tempObject);
@@ -306,7 +302,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine tempCoroutine = new Coroutine { owner = owner, routine = routine, frameStarted = frameCount };
+            Coroutine tempCoroutine = new Coroutine { owner = owner, routine = routine, frameStepped = frameCount };
             coroutines.Add(tempCoroutine);
             Step(tempCoroutine);
             return tempCoroutine;
@@ -320,7 +316,7 @@ namespace UnityEngine
                 return;
             }
             object tempYield = coroutine.routine.Current;
-            coroutine.frameStarted = frameCount;
+            coroutine.frameStepped = frameCount;
             coroutine.resumeTime = tempYield is WaitForSeconds tempWait ? time + tempWait.seconds : 0;
             coroutine.waitOperation = tempYield as AsyncOperation;
         }

@@ -134,7 +134,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal int frameStarted;
+        internal int frameStepped;
         internal double resumeTime;
         internal AsyncOperation waitOperation;
     }
