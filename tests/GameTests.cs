@@ -296,5 +296,17 @@ public class GameTests : GameTest
         Assert.Equal("LEVEL \n2", Play.Text("textLvl"));
         Assert.Equal("COMBO \n4", Play.Text("textScore"));
         Assert.Equal(3, Play.Nodes().Count);
+
+        Assert.Equal("1", Play.Text("textReturnCount"));
+        var table = Play.Table();
+        (clsNodeColor node, clsNodeColor target) = Play.SameColour();
+        Play.Drag(node, target);
+        Assert.True(Player.Click("buttonReturnLastPlay"));
+        Player.Frames(30);
+        Assert.Equal(table, Play.Table());
+        Assert.Equal("0", Play.Text("textReturnCount"));
+
+        Assert.True(Player.Click("buttonHome"));
+        Assert.Equal("home", Host.sceneName);
     }
 }

@@ -80,6 +80,7 @@ namespace NSGamePlay
                 refLastPlayReload = null;
 
                 countReloadLastPlay--;
+                refCanvasManager.mtdSetTextCountReturnLastPlay();
             }
         }
         #endregion
