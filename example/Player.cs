@@ -49,7 +49,7 @@ public static class Player
     {
         for (Transform t = button.transform; t != null; t = t.parent)
         {
-            if (t.GetComponent<CanvasGroup>() is CanvasGroup group && !group.blocksRaycasts) return true;
+            if (t.GetComponent<CanvasGroup>() is CanvasGroup group && (!group.blocksRaycasts || !group.interactable)) return true;
         }
         return !button.interactable;
     }
@@ -70,17 +70,17 @@ public static class Player
         return string.Join(Environment.NewLine, lines);
     }
 
-    /// <summary>One command of standard input; false when it is not one.</summary>
+    /// <summary>One command of standard input; false when it is not one, or its numbers or name are missing.</summary>
     public static bool Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (words.FirstOrDefault())
         {
-            case "frames": Frames(int.Parse(words[1])); break;
-            case "touch": Touch(float.Parse(words[1]), float.Parse(words[2])); break;
-            case "move": Move(float.Parse(words[1]), float.Parse(words[2])); break;
+            case "frames" when words.Length > 1 && int.TryParse(words[1], out int count): Frames(count); break;
+            case "touch" when Point(words, out Vector2 point): Touch(point.x, point.y); break;
+            case "move" when Point(words, out Vector2 point): Move(point.x, point.y); break;
             case "release": Release(); break;
-            case "click": if (!Click(words[1])) Console.Error.WriteLine(words[1] + ": no button to press"); break;
+            case "click" when words.Length > 1: if (!Click(words[1])) Console.Error.WriteLine(words[1] + ": no button to press"); break;
             case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
             case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
             case "show": Console.WriteLine(Show()); break;
@@ -88,5 +88,14 @@ public static class Player
             default: return false;
         }
         return true;
+    }
+
+    // The world point of "touch X Y" or "move X Y"; false when a number is missing or is not one.
+    static bool Point(string[] words, out Vector2 point)
+    {
+        float x = 0, y = 0;
+        bool isPoint = words.Length > 2 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y);
+        point = new Vector2(x, y);
+        return isPoint;
     }
 }

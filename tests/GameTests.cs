@@ -6,6 +6,7 @@ using NSFeaturesUpdates;
 using NSForms;
 using NSGameDificult;
 using NSGamePlay;
+using NSGoogleAds;
 using NSSkins;
 using UnityEngine;
 using Xunit;
@@ -16,6 +17,8 @@ public class GameTests : GameTest
     public void HomeOpensTheTimeTrialAfterItsTransitionAndTheNoAdsPanel()
     {
         Scenes.Start("home");
+        Assert.False(Player.Run("frames"));
+        Assert.False(Player.Run("touch 0 x"));
         Assert.True(Player.Click("buttonNoAds"));
         Assert.True(Play.Active("panelNoAds"));
         Assert.True(Player.Click("panelNoAds"));
@@ -152,6 +155,9 @@ public class GameTests : GameTest
         Player.Frames(5);
         Play.ClearTable();
         Play.LoseTimeTrial();
+        Player.Frames(200);
+        Assert.True(Player.Click("buttonShop"));
+        Assert.True(Player.Click("buttonShop"));
         Player.Frames(400);
         Assert.Equal("4", Play.Text("textScoreTimeTrial"));
         Assert.Equal(4, Play.Profile._coins);
@@ -175,6 +181,13 @@ public class GameTests : GameTest
         Assert.True(Player.Click("buttonBuyBeginLevel"));
         Player.Click("buttonPlayAgain");
         Assert.Equal(3, Play.Nodes().Count);
+
+        Assert.True(Player.Click("buttonHome"));
+        Assert.True(Player.Click("buttonTimeTrial"));
+        Player.Frames(40);
+        Assert.Equal(3, FeaturesUpdate._instance._gainScoreReal);
+        Assert.Equal(3, Play.Nodes().Count);
+        Play.LoseTimeTrial();
     }
 
     [Fact]
@@ -187,6 +200,7 @@ public class GameTests : GameTest
         Play.Profile._coins = 60;
         Assert.True(Player.Click("buttonShop"));
         Assert.False(Play.Active("panelUpgrades"));
+        Assert.Equal(3, Play.Find("listSkins").transform.childCount);
 
         Player.Click("buttonSkin2");
         Assert.Equal("100", Play.Text("priceSkin"));
@@ -230,6 +244,7 @@ public class GameTests : GameTest
         Player.Click("buttonPlayAgain");
         Play.LoseTimeTrial();
         Assert.Equal("HIGH SCORE\n4", Play.Text("textActualHighScore"));
+        Assert.Equal("SCORE\n0", Play.Text("textScorePoints"));
         Assert.True(Play.Active("panelScorePoints"));
         Assert.Equal("10", Play.Text("textReward"));
 
@@ -247,7 +262,9 @@ public class GameTests : GameTest
     [Fact]
     public void GameOverAnalyticsGoOutOnlineAndWaitInTheirFileOffline()
     {
-        string file = "Assets/Resources/AnalyticsManager/GameOver.txt";
+        string file = Path.Combine(Application.persistentDataPath, "GameOver.txt");
+        string waiting = File.Exists(file) ? File.ReadAllText(file) : null;
+        File.Delete(file);
         Scenes.Start("gameModeTimeTrial");
         try
         {
@@ -258,7 +275,7 @@ public class GameTests : GameTest
             Player.Click("buttonPlayAgain");
             Player.Run("offline");
             Play.LoseTimeTrial();
-            Play.RunUntil(() => File.ReadAllText(file).Contains("Level0"), 30);
+            Play.RunUntil(() => File.Exists(file) && File.ReadAllText(file).Contains("Level0"), 30);
             Assert.Single(Regex.Matches(Out, "analytics:"));
 
             Player.Run("online");
@@ -266,7 +283,8 @@ public class GameTests : GameTest
         }
         finally
         {
-            File.WriteAllText(file, "");
+            File.Delete(file);
+            if (waiting != null) File.WriteAllText(file, waiting);
         }
     }
 
@@ -282,6 +300,10 @@ public class GameTests : GameTest
         Player.Click("buttonPlayAgain");
         Play.LoseTimeTrial();
         Assert.Contains("ads: interstitial test-interstitial shown", Out);
+
+        Assert.True(Player.Click("buttonHome"));
+        GoogleAdsManager._instance.LoadBanner(0);
+        Assert.Equal(2, Regex.Matches(Out, "ads: banner test-banner shown").Count);
     }
 
     [Fact]

@@ -112,7 +112,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> SceneObjects() => objects.Where(go => InScene(go) && go.activeInHierarchy);
         static bool Runs(MonoBehaviour behaviour) => !behaviour.destroyed && behaviour.enabled && behaviour.awoken && behaviour.gameObject.activeInHierarchy && InScene(behaviour.gameObject);
 
-        // The messages (Awake, OnEnable, Start, Update) are found by reflection, whatever their access, as Unity does.
+        // The messages (Awake, OnEnable, Start, Update, OnDestroy) are found by reflection, whatever their access, as Unity does.
         static void Send(MonoBehaviour behaviour, string message)
         {
             (Type, string) tempKey = (behaviour.GetType(), message);
@@ -282,6 +282,7 @@ namespace UnityEngine
             else if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
         }
 
+        // OnDestroy goes to the behaviours that had awoken, as in Unity.
         static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
@@ -289,12 +290,14 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform tempChild in go.transform.children.ToList()) DestroyNow(tempChild.gameObject);
+                go.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList().ForEach(b => Send(b, "OnDestroy"));
                 go.components.ForEach(c => c.destroyed = true);
                 go.transform.SetParent(null, false);
                 objects.Remove(go);
             }
             else if (obj is Component tempComponent)
             {
+                if (obj is MonoBehaviour tempBehaviour && tempBehaviour.awoken) Send(tempBehaviour, "OnDestroy");
                 tempComponent.gameObject.components.Remove(tempComponent);
             }
             coroutines.RemoveAll(c => c.owner.destroyed);

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -78,6 +79,8 @@ namespace UnityEngine
         public static int targetFrameRate;
         /// <summary>Set by the host.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>The game's own folder for its files, one a user, as a phone gives an app.</summary>
+        public static string persistentDataPath => Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PlayPowerNodos")).FullName;
     }
 
     public static class SleepTimeout
@@ -136,6 +139,7 @@ namespace UnityEngine
     {
         public float alpha = 1;
         public bool blocksRaycasts = true;
+        public bool interactable = true;
     }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]

@@ -86,6 +86,7 @@ namespace NSGamePlay
             refPlayerProfile._levelIndexModeAventure = 0;
 
             refPlayerProfile._scoreComboModeTimeTrial = 0;
+            refPlayerProfile._coinsPaidModeTimeTrial = 0;
 
             StartCoroutine(CouTimeLvlActualCalculate());
 

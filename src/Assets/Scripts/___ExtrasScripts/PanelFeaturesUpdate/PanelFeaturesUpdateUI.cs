@@ -100,7 +100,8 @@ namespace NSFeaturesUpdates
         }
         IEnumerator SumarMonedas()
         {
-            int it = 1;
+            //sigue desde las monedas ya pagadas del score de esta partida, aunque el panel se vuelva a abrir
+            int it = refPlayerProfile._coinsPaidModeTimeTrial + 1;
 
             float tiempoEntresuma = 5f / refPlayerProfile._scoreComboModeTimeTrial;
             Debug.Log("holaaaaaaaaaaaaaaaaaaaaaaa" + tiempoEntresuma);
@@ -110,6 +111,7 @@ namespace NSFeaturesUpdates
                 yield return new WaitForSeconds(tiempoEntresuma);
 
                 NSSingleton.AbstractSingleton<FeaturesUpdate>._instance.__money++;
+                refPlayerProfile._coinsPaidModeTimeTrial = it;
                 it++;
 
             }

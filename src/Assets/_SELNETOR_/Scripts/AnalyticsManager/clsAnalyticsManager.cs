@@ -19,6 +19,8 @@ namespace NSAnalyticsManager
         private IEnumerator couInstanceLoaderEvents;
         private clsDataBaseList refDataBaseList;
         private bool isLoadingEventsForSend = false;
+        //carpeta de los eventos sin enviar; Application solo se lee en el hilo principal
+        private string eventsFolderPath;
 
         IEnumerator[] couInstanceSenderEvents = new IEnumerator[100];
 
@@ -57,6 +59,7 @@ namespace NSAnalyticsManager
         protected override void Awake()
         {
             base.Awake();
+            eventsFolderPath = Application.persistentDataPath + "/";
             refDataBaseList = Resources.Load<clsDataBaseList>("AnalyticsManager/clsDataBaseList");
         }
 
@@ -93,7 +96,7 @@ namespace NSAnalyticsManager
         private void mtdSaveEvent(string argDataBaseName, Dictionary<string, object> argEventdata = null)
         {
             mtdPrint(debugSections.section1, "Save events argDataBaseName: " + argDataBaseName);
-            string tempFilePath = "Assets/Resources/AnalyticsManager/" + argDataBaseName + ".txt";
+            string tempFilePath = eventsFolderPath + argDataBaseName + ".txt";
 
             using (StreamWriter tempStreamWriter = File.AppendText(tempFilePath))
             {
@@ -138,9 +141,15 @@ namespace NSAnalyticsManager
             foreach (clsDataBaseList.clsDataBase tempDataBase in refDataBaseList.dataBasesList)
             {
 
-                string tempFilePath = "Assets/Resources/AnalyticsManager/" + tempDataBase.name + ".txt";
+                string tempFilePath = eventsFolderPath + tempDataBase.name + ".txt";
 
                 mtdPrint(debugSections.section1, "LoadEventsData dataBase.name: " + tempDataBase.name);
+
+                //sin eventos guardados todavia
+                if (!File.Exists(tempFilePath))
+                {
+                    continue;
+                }
 
                 using (StreamReader tempStreamReader = new StreamReader(tempFilePath))
                 {

@@ -40,6 +40,7 @@ namespace NSCanvasManager
             panelActualHighScore.SetActive(true);
             panelActualHighScore.transform.GetChild(0).GetComponent<Text>().text = "HIGH SCORE\n" + Mathf.Round(argHighScore).ToString();
             panelScore.SetActive(true);
+            panelScore.transform.GetChild(0).GetComponent<Text>().text = "SCORE\n" + Mathf.Round(argScore).ToString();
 
             GameObject.FindGameObjectWithTag("Reward").GetComponent<clsReward>().VerificarSiActivaElPanelRecompensa();
         }

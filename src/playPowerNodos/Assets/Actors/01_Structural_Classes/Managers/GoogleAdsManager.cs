@@ -32,42 +32,37 @@ namespace NSGoogleAds
 
         void Awake ()
 		{
+            //creado por _instance no trae configuracion: usa la de Resources
+            if (!refAdsConfiguration)
+            {
+                refAdsConfiguration = Resources.Load<AbstractSOAdsConfiguration>("GoogleAds/SOAdsConfiguration");
+            }
+
             MobileAds.Initialize (refAdsConfiguration._appID);
 
-            RewardBasedVideoAd.Instance.OnAdClosed += (object argObjectSender, EventArgs argEventArgs) =>
-            {
-                EventRewardVideoOnAdClosed.Invoke();
-            };
-            RewardBasedVideoAd.Instance.OnAdCompleted += (object argObjectSender, EventArgs argEventArgs) =>
-            {
-                EventRewardVideoOnAdOnCompleted.Invoke();
-            };
-            RewardBasedVideoAd.Instance.OnAdFailedToLoad += (object argObjectSender, AdFailedToLoadEventArgs argEventArgs) =>
-            {
-                EventRewardVideoOnAdFailedToLoad.Invoke();
-            };
-            RewardBasedVideoAd.Instance.OnAdLeavingApplication += (object argObjectSender, EventArgs argEventArgs) =>
-            {
-                EventRewardVideoOnAdLeavingApplication.Invoke();
-            };
-            RewardBasedVideoAd.Instance.OnAdLoaded += (object argObjectSender, EventArgs argEventArgs) =>
-            {
-                EventRewardVideoOnAdLoaded.Invoke();
-            };
-            RewardBasedVideoAd.Instance.OnAdOpening += (object argObjectSender, EventArgs argEventArgs) =>
-            {
-                EventRewardVideoOnAdOpening.Invoke();
-            };
-            RewardBasedVideoAd.Instance.OnAdRewarded += (object argObjectSender, Reward argEventArgs) =>
-            {
-                EventRewardVideoOnAdRewarded.Invoke();
-            };
-            RewardBasedVideoAd.Instance.OnAdStarted += (object argObjectSender, EventArgs argEventArgs) =>
-            {
-                EventRewardVideoOnAdStarted.Invoke();
-            };
+            RewardBasedVideoAd.Instance.OnAdClosed += OnRewardVideoAdClosed;
+            RewardBasedVideoAd.Instance.OnAdCompleted += OnRewardVideoAdCompleted;
+            RewardBasedVideoAd.Instance.OnAdFailedToLoad += OnRewardVideoAdFailedToLoad;
+            RewardBasedVideoAd.Instance.OnAdLeavingApplication += OnRewardVideoAdLeavingApplication;
+            RewardBasedVideoAd.Instance.OnAdLoaded += OnRewardVideoAdLoaded;
+            RewardBasedVideoAd.Instance.OnAdOpening += OnRewardVideoAdOpening;
+            RewardBasedVideoAd.Instance.OnAdRewarded += OnRewardVideoAdRewarded;
+            RewardBasedVideoAd.Instance.OnAdStarted += OnRewardVideoAdStarted;
 
 
+        }
+
+        //el video con recompensa es unico para todas las escenas: se le quitan los eventos de este manager
+        void OnDestroy ()
+        {
+            RewardBasedVideoAd.Instance.OnAdClosed -= OnRewardVideoAdClosed;
+            RewardBasedVideoAd.Instance.OnAdCompleted -= OnRewardVideoAdCompleted;
+            RewardBasedVideoAd.Instance.OnAdFailedToLoad -= OnRewardVideoAdFailedToLoad;
+            RewardBasedVideoAd.Instance.OnAdLeavingApplication -= OnRewardVideoAdLeavingApplication;
+            RewardBasedVideoAd.Instance.OnAdLoaded -= OnRewardVideoAdLoaded;
+            RewardBasedVideoAd.Instance.OnAdOpening -= OnRewardVideoAdOpening;
+            RewardBasedVideoAd.Instance.OnAdRewarded -= OnRewardVideoAdRewarded;
+            RewardBasedVideoAd.Instance.OnAdStarted -= OnRewardVideoAdStarted;
         }
 
         #region BANNER
@@ -217,6 +212,10 @@ namespace NSGoogleAds
 
 		[SerializeField]
 		private UnityEvent EventRewardVideoOnAdOnCompleted;
+		protected void OnRewardVideoAdCompleted (object sender, EventArgs args)
+		{
+			EventRewardVideoOnAdOnCompleted.Invoke ();
+		}
 		#endregion
 
 

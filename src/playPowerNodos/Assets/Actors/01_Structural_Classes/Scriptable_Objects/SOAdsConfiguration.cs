@@ -3,5 +3,5 @@ using UnityEngine;
 namespace NSGoogleAds
 {
 	[CreateAssetMenu(menuName = "NSGoogleAds/Ads Configuration")]
-	public class SOAdsConfiguration1 : AbstractSOAdsConfiguration {}
+	public class SOAdsConfiguration : AbstractSOAdsConfiguration {}
 }

@@ -9,6 +9,8 @@ namespace NSSkins
         private SkinsManager refSkinsManager;
         [SerializeField]
         private Transform transformParentListSkins;
+        [SerializeField]
+        private GameObject prefabSkinUI;
         #endregion
 
         private void OnEnable()
@@ -27,7 +29,7 @@ namespace NSSkins
 
             foreach (SOSkin _SOSkin in refSkinsManager._arraySOSkins)
             {
-                Instantiate(_SOSkin, transformParentListSkins);
+                Instantiate(prefabSkinUI, transformParentListSkins);
             }
         }
     }

@@ -12,6 +12,7 @@ namespace NSPlayerProfile
         public float scoreComboModeTimeTrialMax;
         public int levelIndexModeAventure;
         public int levelIndexModeTimeTrial;
+        public int coinsPaidModeTimeTrial;
 
 
         void Awake()
@@ -103,6 +104,14 @@ namespace NSPlayerProfile
             }
             set {
                 levelIndexModeTimeTrial = value;
+            }
+        }
+        public int _coinsPaidModeTimeTrial {
+            get {
+                return coinsPaidModeTimeTrial;
+            }
+            set {
+                coinsPaidModeTimeTrial = value;
             }
         }
 

@@ -42,6 +42,9 @@ namespace NSFeaturesUpdates
         [SerializeField]
         private TextMeshProUGUI[] PreciosDeLasMejoras;
 
+        [SerializeField]
+        private bool borrarDatos;
+
 
         private clsPlayerProfile playerProfile;
         public int __money
@@ -248,7 +251,10 @@ namespace NSFeaturesUpdates
         void Awake()
         {
             //En caso de querer necesitar borrar los datos
-            PlayerPrefs.DeleteAll();
+            if (borrarDatos)
+            {
+                PlayerPrefs.DeleteAll();
+            }
 
             LoadLevelIndexOfFeatures();
 
