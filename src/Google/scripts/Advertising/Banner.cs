@@ -27,30 +27,30 @@ namespace NSGoogleAds
             if (this.bannerView == null)
             {
                 string tmpIdBanner = this.bannerID;
-                AdSize tmpAdSizeEnum = AdSize.Banner;
+                AdSize tmpAdSize = AdSize.Banner;
                 switch (adSizeEnum)
                 {
                     case AdSizeEnum.Banner:
-                        tmpAdSizeEnum = AdSize.Banner;
+                        tmpAdSize = AdSize.Banner;
                         break;
 
                     case AdSizeEnum.MediumRectangle:
-                        tmpAdSizeEnum = AdSize.MediumRectangle;
+                        tmpAdSize = AdSize.MediumRectangle;
                         break;
 
                     case AdSizeEnum.IABBanner:
-                        tmpAdSizeEnum = AdSize.IABBanner;
+                        tmpAdSize = AdSize.IABBanner;
                         break;
 
                     case AdSizeEnum.Leaderboard:
-                        tmpAdSizeEnum = AdSize.Leaderboard;
+                        tmpAdSize = AdSize.Leaderboard;
                         break;
 
                     case AdSizeEnum.SmartBanner:
-                        tmpAdSizeEnum = AdSize.SmartBanner;
+                        tmpAdSize = AdSize.SmartBanner;
                         break;
                 }
-                this.bannerView = new BannerView(tmpIdBanner, tmpAdSizeEnum, adPosition);
+                this.bannerView = new BannerView(tmpIdBanner, tmpAdSize, adPosition);
                 this.bannerView.OnAdLoaded += this.OnAdLoaded;
                 this.bannerView.OnAdFailedToLoad += this.OnAdFailedToLoad;
                 this.bannerView.OnAdClosed += this.OnAdClosed;

@@ -15,7 +15,7 @@ namespace NSForms
             set => PlayerPrefs.SetInt("indexSOFormSelected", value);
         }
         public soForms[] _arraySOForms { get => arraySOForms; }
-        public soForms _SOFromsActual { get => arraySOForms[_indexSOFormsSelected]; }
+        public soForms _SOFormsActual { get => arraySOForms[_indexSOFormsSelected]; }
 
         public soForms retornarLaFormConId(int id)
         {

@@ -17,7 +17,7 @@ namespace NSForms
 
         public Sprite[] _arrayFormsNodes { get => arrayFomrsNodos; }
 
-        public Sprite[] _arrayFomrsBrillo { get => arrayFomrsBrillo; }
+        public Sprite[] _arrayFormsBrillo { get => arrayFomrsBrillo; }
 
     }
 }

@@ -8,7 +8,7 @@ namespace NSReward
     public class clsReward : MonoBehaviour
     {
        DateTime tiempoGuardado;
-       TimeSpan TiempoTrasncurrido;
+       TimeSpan TiempoTranscurrido;
         [SerializeField]
         GameObject LetreroReward;
         public int[] tiempoEntreRecompensa;
@@ -69,10 +69,10 @@ namespace NSReward
         {
             tiempoGuardado = Convert.ToDateTime(PlayerPrefs.GetString("FechaUltimaRecompensa"));
             Debug.Log("tiempo guardado"+ tiempoGuardado.ToString());
-            TiempoTrasncurrido = DateTime.Now - tiempoGuardado;
-            Debug.Log( "en horas " + TiempoTrasncurrido.Hours + " en dias" + TiempoTrasncurrido.Days );
+            TiempoTranscurrido = DateTime.Now - tiempoGuardado;
+            Debug.Log( "en horas " + TiempoTranscurrido.Hours + " en dias" + TiempoTranscurrido.Days );
 
-            if (TiempoTrasncurrido.Days == 0)
+            if (TiempoTranscurrido.Days == 0)
             {
                 if (tiempoEntreRecompensa.Length <= PlayerPrefs.GetInt("IdActualDeRecompensa"))
                 {
@@ -81,7 +81,7 @@ namespace NSReward
 
                 }
 
-                if (TiempoTrasncurrido.Hours >= tiempoEntreRecompensa[PlayerPrefs.GetInt("IdActualDeRecompensa")])
+                if (TiempoTranscurrido.Hours >= tiempoEntreRecompensa[PlayerPrefs.GetInt("IdActualDeRecompensa")])
                 {
                    GameObject refLetreroRewardTmp= Instantiate(LetreroReward, GameObject.FindGameObjectWithTag("canvas").transform);
                     refLetreroRewardTmp.transform.GetComponent<clsPanelReward>().valorARelamar.text = recompensaEnMonedas[PlayerPrefs.GetInt("IdActualDeRecompensa")]+"";

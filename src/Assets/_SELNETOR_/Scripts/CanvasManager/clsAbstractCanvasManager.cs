@@ -78,11 +78,11 @@ namespace NSCanvasManager
 
         IEnumerator CouSaveSeedRamdomOnServer()
         {
-            string tempLevelsManager;
+            string tempSeedJSON;
             
-            tempLevelsManager = JsonUtility.ToJson(mtdFindTagComponent<clsLevelsManager>("levelsManager")._seedLastTable);
+            tempSeedJSON = JsonUtility.ToJson(mtdFindTagComponent<clsLevelsManager>("levelsManager")._seedLastTable);
 
-            UnityWebRequest tempRequest = UnityWebRequest.Get("http://www.games.example/oneDot/register.php?ramdomSeed=" + tempLevelsManager + refPlayerProfile._levelIndexModeAventure);
+            UnityWebRequest tempRequest = UnityWebRequest.Get("http://www.games.example/oneDot/register.php?ramdomSeed=" + tempSeedJSON + refPlayerProfile._levelIndexModeAventure);
 
             yield return tempRequest.Send();
 

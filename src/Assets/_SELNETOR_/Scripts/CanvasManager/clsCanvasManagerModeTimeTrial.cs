@@ -25,9 +25,9 @@ namespace NSCanvasManager
 
         public void mtdSetTextTime(float argTimeActual)
         {
-            float tempReaminderMinutes;
-            tempReaminderMinutes = Mathf.Floor(argTimeActual % 60);
-            refTextTime.GetComponent<Text>().text = "TIME \n" + Mathf.Floor(argTimeActual / 60) + ":" + (tempReaminderMinutes < 10 ? "0" + tempReaminderMinutes : tempReaminderMinutes.ToString());
+            float tempRemainderSeconds;
+            tempRemainderSeconds = Mathf.Floor(argTimeActual % 60);
+            refTextTime.GetComponent<Text>().text = "TIME \n" + Mathf.Floor(argTimeActual / 60) + ":" + (tempRemainderSeconds < 10 ? "0" + tempRemainderSeconds : tempRemainderSeconds.ToString());
         }
 
         public void mtdPanelHighScoreActive(bool argActive)

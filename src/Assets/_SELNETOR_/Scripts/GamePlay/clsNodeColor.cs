@@ -143,7 +143,7 @@ namespace NSGamePlay
         private void mtdSetGlow(bool argActive)
         {
             spriteRendererGlow.enabled = argActive;
-            spriteRendererGlow.sprite = mtdFormActual()._arrayFomrsBrillo[nodeColor - 1];
+            spriteRendererGlow.sprite = mtdFormActual()._arrayFormsBrillo[nodeColor - 1];
             spriteRendererGlow.color = refSpriteRenderer.color;
         }
 
@@ -154,7 +154,7 @@ namespace NSGamePlay
 
         private soForms mtdFormActual()
         {
-            return GameObject.FindGameObjectWithTag("FormsManager").GetComponent<clsFormsManger>()._SOFromsActual;
+            return GameObject.FindGameObjectWithTag("FormsManager").GetComponent<clsFormsManger>()._SOFormsActual;
         }
     }
 }
