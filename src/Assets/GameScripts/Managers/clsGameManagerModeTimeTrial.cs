@@ -147,7 +147,7 @@ namespace NSGamePlay
 
         private void SetTimeBarValues()
         {
-            float tempFillAmount = lvlTimeActual / Convert.ToSingle(30);
+            float tempFillAmount = lvlTimeActual / 30f;
 
             imageTimeBar.fillAmount = tempFillAmount;
 

@@ -50,14 +50,14 @@ namespace NSGamePlay
 
                 tempNodeColorScript.mtdExecuteAnimationAppear(0f);
                 tempNodeColorScript._nodeColor = nodeColorPrevius;
-                tempNodeColorScript._actualAnimation = 1;
+                tempNodeColorScript._actualAnimation = (byte)clsNodeColor.animationList.appear;
 
                 refNodeColorSubMain = Instantiate(tempNodeColorPrefab, nodeColorMain._position, Quaternion.identity);
                 tempNodeColorScript = refNodeColorSubMain.GetComponent<clsNodeColor>();
 
                 tempNodeColorScript.mtdExecuteAnimationAppear(0f);
                 tempNodeColorScript._nodeColor = nodeColorPrevius;
-                tempNodeColorScript._actualAnimation = 1;
+                tempNodeColorScript._actualAnimation = (byte)clsNodeColor.animationList.appear;
 
                 StartCoroutine(CouExecuteReloadLastPlay());
             }

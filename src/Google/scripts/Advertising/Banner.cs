@@ -26,7 +26,6 @@ namespace NSGoogleAds
         {
             if (this.bannerView == null)
             {
-                string tmpIdBanner = this.bannerID;
                 AdSize tmpAdSize = AdSize.Banner;
                 switch (adSizeEnum)
                 {
@@ -50,7 +49,7 @@ namespace NSGoogleAds
                         tmpAdSize = AdSize.SmartBanner;
                         break;
                 }
-                this.bannerView = new BannerView(tmpIdBanner, tmpAdSize, adPosition);
+                this.bannerView = new BannerView(this.bannerID, tmpAdSize, adPosition);
                 this.bannerView.OnAdLoaded += this.OnAdLoaded;
                 this.bannerView.OnAdFailedToLoad += this.OnAdFailedToLoad;
                 this.bannerView.OnAdClosed += this.OnAdClosed;

@@ -20,9 +20,7 @@ namespace NSGoogleAds
         {
             if (this.interstitialAd == null)
             {
-                string tmpIdInterstitial = this.interstitialID;
-
-                this.interstitialAd = new InterstitialAd(tmpIdInterstitial);
+                this.interstitialAd = new InterstitialAd(this.interstitialID);
                 this.interstitialAd.OnAdLoaded += this.OnAdLoaded;
                 this.interstitialAd.OnAdFailedToLoad += this.OnAdFailedToLoad;
                 this.interstitialAd.OnAdClosed += this.OnAdClosed;

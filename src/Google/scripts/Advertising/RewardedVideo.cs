@@ -17,9 +17,8 @@ namespace NSGoogleAds
 
         public void LoadAd()
         {
-            string tmpIdVideo = this.rewardedVideoID;
             AdRequest tmpRequest = new AdRequest.Builder().Build();
-            RewardBasedVideoAd.Instance.LoadAd(tmpRequest, tmpIdVideo);
+            RewardBasedVideoAd.Instance.LoadAd(tmpRequest, this.rewardedVideoID);
         }
 
         public void ShowAd()

@@ -134,7 +134,7 @@ namespace NSGamePlay
             refNodeLineJoin.rotation = Quaternion.Euler(tempEulers[0], tempEulers[1], tempEulers[2] + 90);
             refNodeLineJoin.localScale = new Vector3((tempDirection.magnitude - 0.85f) / spriteWidth, 1, 1);
 
-            refNodeLineJoin.GetComponent<SpriteRenderer>().enabled = refNodeLineJoin.localScale.x < 0 ? false : true;
+            refNodeLineJoin.GetComponent<SpriteRenderer>().enabled = refNodeLineJoin.localScale.x >= 0;
         }
 
         void mtdRotateScalePieceTowardsNodes()
@@ -231,7 +231,7 @@ namespace NSGamePlay
                 clsNodeColor tempNodeColor = refNodeColor2.GetComponent<clsNodeColor>();
                 int tempScore = tempNodeColor.mtdUpdateColor();
                 Debug.Log(tempScore);
-                tempNodeColor._isSelectable = GameObject.FindGameObjectsWithTag("nodeColor").Length > 1 ? true : false;
+                tempNodeColor._isSelectable = GameObject.FindGameObjectsWithTag("nodeColor").Length > 1;
 
                 refGameManager.mtdAddScore( tempScore -1 + FeaturesUpdate._instance._gainScoreReal);
                 GameObject tempShowScore = Instantiate(prefabScoreShow, refNodeColor2.transform.position, Quaternion.identity);
