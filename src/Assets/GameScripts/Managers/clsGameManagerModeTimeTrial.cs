@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using NSCanvasManager;
 using NSGoogleAds;
-using System;
 using NSSingleton;
 using NSFeaturesUpdates;
 using UnityEngine.UI;
